@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members; spinning is handled by the ship controller.
+/// </summary>
+public class RotateNave : MonoBehaviour
+{
+}

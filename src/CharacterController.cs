@@ -95,8 +95,7 @@ public class CharacterController : MonoBehaviour
     private void MoveToCenter()
     {
         // The target is recomputed each step from the main camera, so it follows a moving camera.
-        Vector2 center = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width / 2, Screen.height / 2));
-        targetPosition = center;
+        targetPosition = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width / 2, Screen.height / 2));
 
         // Move the player gradually to the center
         rigidbody2d.position = Vector2.Lerp(rigidbody2d.position, targetPosition, Time.deltaTime / moveToCenterDuration);
